@@ -17,7 +17,7 @@ namespace MojaPierwszaAplikacjaAspNet.Properties
 
 
             string przypomnijNazwę = przypomnijNazwęUżytkownika();
-            if (przypomnijNazwę != null) TextBox1.Text = przypomnijNazwę;
+            if (przypomnijNazwę != null && !IsPostBack) TextBox1.Text = przypomnijNazwę;
         }
 
 
