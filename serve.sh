@@ -22,6 +22,6 @@ dotnet build "$repo/src" -nologo -v q
 fastcgi-mono-server4 --root="$dane" --applications="/:$repo/src" --socket=tcp:127.0.0.1:9000 \
   > "$dane/fastcgi.log" 2>&1 < /dev/null &
 echo $! > "$dane/fastcgi.pid"
-until otwarty 9000; do sleep 0.2; done
+until otwarty 9000; do kill -0 "$(cat "$dane/fastcgi.pid")" || exit 1; sleep 0.2; done
 nginx_
 echo "http://127.0.0.1:8080/Properties/Default.aspx"
