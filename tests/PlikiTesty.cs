@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using MojaPierwszaAplikacjaAspNet.Models;
 using Xunit;
 
@@ -33,6 +34,12 @@ namespace MojaPierwszaAplikacjaAspNet.Tests
                 Assert.Equal(wpisy[i].Data, wczytane[i].Data);
                 Assert.Equal(wpisy[i].AdresIP, wczytane[i].AdresIP);
             }
+
+            // Visitors posting at once: every entry is kept and every save succeeds.
+            Parallel.For(0, 100, i => wpisy.Dodaj(new Wpis("Gość", i.ToString(), DateTime.Now, "::1")));
+            Assert.Equal(102, wpisy.Liczba);
+            Assert.Equal(102, new Wpisy().Liczba);
+            Assert.DoesNotContain("zapisywania", File.ReadAllText("d:\\log.txt"));
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace MojaPierwszaAplikacjaAspNet.Models
 
         public void Dodaj(Wpis nowyWpis)
         {
-            wpisy.Add(nowyWpis);
+            lock (wpisy) wpisy.Add(nowyWpis);
 
             // With this flag set, every addition rewrites the whole file, so each save grows with
             // the number of entries.
@@ -45,12 +45,12 @@ namespace MojaPierwszaAplikacjaAspNet.Models
 
         public int Liczba
         {
-            get { return wpisy.Count; }
+            get { lock (wpisy) return wpisy.Count; }
         }
 
         public Wpis this[int i]
         {
-            get { return wpisy[i]; }
+            get { lock (wpisy) return wpisy[i]; }
         }
 
         //---------------------
@@ -64,6 +64,8 @@ namespace MojaPierwszaAplikacjaAspNet.Models
             // A null or blank path writes nothing and returns false.
             if (string.IsNullOrWhiteSpace(nazwaPlikuXml)) return false;
 
+            // Requests share one list: saves wait for each other and for additions.
+            lock (wpisy)
             try
             {
                 // Element names must match the ones read in czytajZPlikuXml. XElement writes Data
