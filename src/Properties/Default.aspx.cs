@@ -49,13 +49,13 @@ namespace MojaPierwszaAplikacjaAspNet.Properties
         private void WyświetlanieWpisów(bool odwróćKolejność = true)
         {
             Wpisy wpisy = (Wpisy)Application[Global.nazwaZmiennej_Wpisy];
-            string łanWszystkiehWpisów = "";
+            string łańcuchWszystkichWpisów = "";
 
             if (odwróćKolejność == false)
             {
                 for (int i = 0; i < wpisy.Liczba; i++)
                 {
-                    łanWszystkiehWpisów += ŁańcuchWpisu(wpisy[i], i);
+                    łańcuchWszystkichWpisów += ŁańcuchWpisu(wpisy[i], i);
                 }
             }
             else
@@ -63,10 +63,10 @@ namespace MojaPierwszaAplikacjaAspNet.Properties
                 // For example, with 4 entries the order is 3, 2, 1, 0.
                 for (int i = wpisy.Liczba - 1; i >= 0; i--)
                 {
-                    łanWszystkiehWpisów += ŁańcuchWpisu(wpisy[i], i);
+                    łańcuchWszystkichWpisów += ŁańcuchWpisu(wpisy[i], i);
                 }
             }
-            Label1.Text = łanWszystkiehWpisów;
+            Label1.Text = łańcuchWszystkichWpisów;
 
         }
 
